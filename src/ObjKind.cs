@@ -1,0 +1,62 @@
+/// <summary>
+/// 物品的种类：every kind the rooms drag, sort and sound by. Shoes makes (ObjKind)(22 + i) for its
+/// ground shoes, so the six shoes stand at 22..27; BookPhoto makes 照片_1 + i for its five photos,
+/// which walk the five frame kinds in order.
+/// </summary>
+public enum ObjKind
+{
+    //厨房
+    瓶类,
+    锅铲类,
+    锅勺,
+    打蛋器,
+    锅盖1,
+    锅盖2,
+    碗类,
+    碟子,
+    勺子,
+    杯子,
+    鸡蛋,
+    牛奶,
+    辣椒酱,
+    萝卜,
+    花菜,
+    肉,
+    烤肠,
+    鱼,
+    //大厅
+    红色玩具,
+    蓝色玩具,
+    黄色玩具,
+    绿色玩具,
+    泡泡鞋 = 22,
+    红色高跟鞋,
+    星星鞋,
+    小蓝鞋,
+    小红鞋,
+    拖鞋,
+    CD,
+    //书房
+    红书,
+    绿书,
+    黄书,
+    蓝书,
+    本子,
+    蜡笔,
+    铅笔,
+    尺子,
+    椭圆相框,
+    照片_1 = 椭圆相框,
+    方形相框,
+    长形相框,
+    竖形相框,
+    菱形相框,
+    //卧室
+    猴子,
+    枕头,
+    袜子,
+    内裤,
+    衣服,
+    裤子,
+    通用类,
+}
