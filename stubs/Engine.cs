@@ -94,9 +94,9 @@ namespace UnityEngine
             return list;
         }
 
-        private static void Collect(GameObject go, List<MonoBehaviour> list, bool activeOnly)
+        private static void Collect(GameObject go, List<MonoBehaviour> list, bool activeOnly, bool root = false)
         {
-            if (activeOnly && !go.activeSelf)
+            if (activeOnly && !go.activeSelf && !root)
             {
                 return;
             }
@@ -110,7 +110,7 @@ namespace UnityEngine
         internal static void HierarchyChanged(GameObject go, bool nowActive)
         {
             var list = new List<MonoBehaviour>();
-            Collect(go, list, true);
+            Collect(go, list, true, true);
             foreach (MonoBehaviour b in list)
             {
                 if (!b.awake)

@@ -53,46 +53,57 @@ namespace UnityEngine
             Frame();
         }
 
+        private static GameObject dragTarget;
+        private static PointerEventData dragData;
+
         /// <summary>
         /// Press, a frame, OnBeginDrag, then per point OnDrag and a frame, then OnEndDrag at the last
         /// point, release, a frame; sent to the nearest object upwards with a drag handler.
         /// </summary>
         public static void Drag(GameObject go, params Vector2[] points)
         {
-            GameObject target = null;
-            for (Transform t = go.transform; !(t is null) && target is null; t = t.parent)
+            BeginDrag(go, points.Length > 0 ? points[0] : (Vector2)go.transform.position);
+            foreach (Vector2 point in points)
+            {
+                DragTo(point);
+            }
+            EndDrag();
+        }
+
+        /// <summary>The finger goes down on the object and starts to drag it from the point.</summary>
+        public static void BeginDrag(GameObject go, Vector2 point)
+        {
+            dragTarget = null;
+            for (Transform t = go.transform; !(t is null) && dragTarget is null; t = t.parent)
             {
                 if (Handlers<IDragHandler>(t.gameObject).Any())
                 {
-                    target = t.gameObject;
+                    dragTarget = t.gameObject;
                 }
             }
             Press(go);
-            var data = new PointerEventData { position = points.Length > 0 ? points[0] : (Vector2)go.transform.position };
-            if (target != null)
-            {
-                foreach (IBeginDragHandler h in Handlers<IBeginDragHandler>(target)) h.OnBeginDrag(data);
-            }
-            foreach (Vector2 point in points)
-            {
-                data.position = point;
-                if (target != null)
-                {
-                    foreach (IDragHandler h in Handlers<IDragHandler>(target)) h.OnDrag(data);
-                }
-                Frame();
-            }
-            if (target != null)
-            {
-                foreach (IEndDragHandler h in Handlers<IEndDragHandler>(target)) h.OnEndDrag(data);
-            }
+            dragData = new PointerEventData { position = point };
+            foreach (IBeginDragHandler h in Handlers<IBeginDragHandler>(dragTarget)) h.OnBeginDrag(dragData);
+        }
+
+        public static void DragTo(Vector2 point)
+        {
+            dragData.position = point;
+            foreach (IDragHandler h in Handlers<IDragHandler>(dragTarget)) h.OnDrag(dragData);
+            Frame();
+        }
+
+        /// <summary>The finger lets go where it last was.</summary>
+        public static void EndDrag()
+        {
+            foreach (IEndDragHandler h in Handlers<IEndDragHandler>(dragTarget)) h.OnEndDrag(dragData);
             Input.held = false;
             Frame();
         }
 
         private static System.Collections.Generic.IEnumerable<T> Handlers<T>(GameObject go)
         {
-            if (!go.activeInHierarchy)
+            if (go == null || !go.activeInHierarchy)
             {
                 return Enumerable.Empty<T>();
             }

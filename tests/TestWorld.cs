@@ -22,6 +22,29 @@ public abstract class TestWorld
         Player.Frame();
     }
 
+    /// <summary>Launches, plays through the intro and opens a room from its map button.</summary>
+    protected static GameObject OpenRoom(string floor, string room, string panel)
+    {
+        Launch();
+        Player.Click(Find("Canvas/MainUI(Clone)/StartButton"));
+        Player.Wait(8f);
+        Player.Click(Find("Canvas/Home/House/Content/" + floor + "/" + room));
+        return Find("Canvas/" + panel + "(Clone)");
+    }
+
+    /// <summary>Drags a draggable straight onto its own yellow tip.</summary>
+    protected static void DropOnTip(DragObjToMakeKind drag)
+    {
+        Player.Drag(drag.gameObject, drag.yellowTips.transform.position);
+    }
+
+    protected static void AssertFinished(string flag)
+    {
+        Assert.True(ShowWord.instance.word.activeSelf);
+        Assert.Contains("goodJob1", Sounds());
+        Assert.Equal(1, PlayerPrefs.GetInt(flag));
+    }
+
     protected static GameObject Find(string path)
     {
         return Scene.Find(path);
