@@ -38,6 +38,24 @@ public abstract class TestWorld
         Player.Drag(drag.gameObject, drag.yellowTips.transform.position);
     }
 
+    /// <summary>The children of an object, in order.</summary>
+    protected static List<Transform> Children(string path)
+    {
+        var t = Find(path).transform;
+        return Enumerable.Range(0, t.childCount).Select(t.GetChild).ToList();
+    }
+
+    protected static int ActiveChildren(string path)
+    {
+        return Children(path).Count(c => c.gameObject.activeSelf);
+    }
+
+    /// <summary>The last clip started on MusicManager's music source, without "snd/".</summary>
+    protected static string LastSound()
+    {
+        return MusicManager.instance.audio.startedClips[^1].name.Replace("snd/", "");
+    }
+
     protected static void AssertFinished(string flag)
     {
         Assert.True(ShowWord.instance.word.activeSelf);
