@@ -64,7 +64,7 @@ public static class Program
                 Player.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
             case "show":
-                Show(Scene.Find(words[1]).transform, "");
+                Show(Scene.Find(words[1]).transform, "", "");
                 break;
             default:
                 Console.WriteLine("error: unknown command " + words[0]);
@@ -72,17 +72,17 @@ public static class Program
         }
     }
 
-    private static void Show(Transform t, string indent)
+    private static void Show(Transform t, string indent, string label)
     {
         var image = t.GetComponent<UnityEngine.UI.Image>();
         string sprite = image && image.sprite ? " sprite=" + image.sprite.name : "";
-        Console.WriteLine($"{indent}{t.name}{(t.gameObject.activeSelf ? "" : " (inactive)")}{sprite} at {t.position}");
+        Console.WriteLine($"{indent}{t.name}{label}{(t.gameObject.activeSelf ? "" : " (inactive)")}{sprite} at {t.position}");
         var seen = new Dictionary<string, int>();
         for (int i = 0; i < t.childCount; i++)
         {
             Transform child = t.GetChild(i);
             seen[child.name] = seen.TryGetValue(child.name, out int n) ? n + 1 : 0;
-            Show(child, indent + "  " + (seen[child.name] > 0 ? $"#{seen[child.name]} " : ""));
+            Show(child, indent + "  ", seen[child.name] > 0 ? "#" + seen[child.name] : "");
         }
     }
 

@@ -26,6 +26,7 @@ public class RagCleanBubble : MonoBehaviour, IDragHandler
     private void Start()
     {
         _instance = this;
+        GetBubbleList();
     }
     
     /// <summary>
