@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -255,6 +254,22 @@ public static partial class Scene
         select.IsNeedChangeImage = true;
         select.isMustDestroyParent = holder;
         return drag;
+    }
+
+    /// <summary>An item template the scripts instantiate: a holder named NAME with the draggable inside.</summary>
+    private static GameObject Template(string name)
+    {
+        GameObject holder = Item("dragItem", templates, 0, 0).transform.parent.gameObject;
+        holder.name = name;
+        return holder;
+    }
+
+    /// <summary>The row along the bottom where instantiated items are laid out.</summary>
+    private static GameObject ItemRow(GameObject panel, string name, float x, float spacing)
+    {
+        var row = Go(name, panel.transform, x, -3.5f);
+        row.AddComponent<HorizontalLayoutGroup>().spacing = spacing;
+        return row;
     }
 
     private static T[] Fill<T>(int count, Func<int, T> make)

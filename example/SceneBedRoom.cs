@@ -1,9 +1,7 @@
 // The host's part: the bedroom floor's GameLevel prefabs (BedGraderobe, BedsMade, Mirror, Floor),
 // built in code as the inspector would wire them (see Scene.cs).
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scene
 {

@@ -1,9 +1,7 @@
 // The host's part: the hall floor's GameLevel prefabs (Dv, Shoes; Sofa and Window are blank panels in
 // Scene.cs), built in code as the inspector would wire them (see Scene.cs).
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scene
 {

@@ -111,10 +111,8 @@ public static partial class Scene
         var tips = Go("Tips", panel.transform).transform;
         board.yellowTips = new[] { Tip("plateTip", tips, -6, 2), Tip("bowlTip", tips, -2, 2), Tip("spoonTip", tips, 2, 2), Tip("cupTip", tips, 6, 2) };
         board.allowDistance = Fill(4, i => V(1.5f, 1.2f));
-        board.item = Item("dragItem", templates, 0, 0).transform.parent.gameObject;
-        board.item.name = "item";
-        board.itemParent = Go("Items", panel.transform, -8.5f, -3.5f);
-        board.itemParent.AddComponent<HorizontalLayoutGroup>().spacing = 1.2f;
+        board.item = Template("item");
+        board.itemParent = ItemRow(panel, "Items", -8.5f, 1.2f);
         board.root = Go("DragRoot", panel.transform).transform;
         Back(panel, board.OnClickToGoBack);
     }
@@ -196,10 +194,8 @@ public static partial class Scene
             }
         }
         box.allowDistance = Fill(8, i => i < 5 ? V(1f, 1.2f) : V(1f, 2.5f));
-        box.item = Item("dragItem", templates, 0, 0).transform.parent.gameObject;
-        box.item.name = "food";
-        box.itemParent = Go("Items", panel.transform, -8, -3.5f);
-        box.itemParent.AddComponent<HorizontalLayoutGroup>().spacing = 1.4f;
+        box.item = Template("food");
+        box.itemParent = ItemRow(panel, "Items", -8, 1.4f);
         box.root = Go("DragRoot", panel.transform).transform;
         Back(panel, box.OnClickToGoBack);
     }

@@ -33,10 +33,8 @@ public static partial class Scene
         rack.yellowTips = Fill(4, k => Tip(colours[k] + "Tip", panel.transform, -4.5f + 3 * k, 2));
         rack.allowDistance = Fill(4, k => V(1.2f, 1.2f));
         rack.bookOutRack = colours.Select(c => new Sprite(c + "BookOut")).ToList();
-        rack.bookPrefab = Item("dragBook", templates, 0, 0).transform.parent.gameObject;
-        rack.bookPrefab.name = "book";
-        rack.bookParent = Go("Books", panel.transform, -8, -3.5f);
-        rack.bookParent.AddComponent<HorizontalLayoutGroup>().spacing = 1.4f;
+        rack.bookPrefab = Template("book");
+        rack.bookParent = ItemRow(panel, "Books", -8, 1.4f);
         rack.root = Go("DragRoot", panel.transform).transform;
         Back(panel, rack.OnClickToGoBack);
     }
