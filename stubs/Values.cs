@@ -35,7 +35,6 @@ namespace UnityEngine
         public float z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public Vector3(float x, float y) : this(x, y, 0) { }
 
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 
@@ -90,8 +89,6 @@ namespace UnityEngine
 
         /// <summary>max is exclusive, as Unity's; an empty range gives min.</summary>
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
-
-        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
     }
 
     public static class Time
