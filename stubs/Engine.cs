@@ -222,15 +222,7 @@ namespace UnityEngine
                 }
                 if (go.activeInHierarchy)
                 {
-                    var active = new List<MonoBehaviour>();
-                    Collect(go, active, true);
-                    foreach (MonoBehaviour b in active)
-                    {
-                        if (b.awake && b.enabled)
-                        {
-                            Call(b, "OnDisable");
-                        }
-                    }
+                    HierarchyChanged(go, false);
                 }
                 var all = new List<MonoBehaviour>();
                 Collect(go, all, false);

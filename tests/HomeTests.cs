@@ -7,12 +7,6 @@ public class HomeTests : TestWorld
 {
     private static GameObject Home { get { return Find("Canvas/Home"); } }
 
-    private static void SkipIntro()
-    {
-        Player.Click(Find("Canvas/MainUI(Clone)/StartButton"));
-        Player.Wait(8f);
-    }
-
     [Fact]
     public void LaunchPlaysTheIntroThenShowsTheMap()
     {
@@ -46,8 +40,7 @@ public class HomeTests : TestWorld
     [Fact]
     public void MapShowsRoomFlagsAndOpensAndClosesRooms()
     {
-        Launch();
-        SkipIntro();
+        LaunchToMap();
         Player.Click(Find("Canvas/Home/House/Content/Hall/window"));
         Assert.True(Find("Canvas/Window(Clone)").activeSelf);
         Assert.False(Home.activeSelf);
@@ -65,8 +58,7 @@ public class HomeTests : TestWorld
     [Fact]
     public void RefreshMakesTheFloorInViewMessyAndShakesItsRooms()
     {
-        Launch();
-        SkipIntro();
+        LaunchToMap();
         foreach (string key in Scene.RoomKeys) PlayerPrefs.SetInt(key, 1);
         Player.Click(Find("Canvas/Home/House/Content/Hall/sofa"));
         Player.Click(Find("Canvas/Sofa(Clone)/Back"));
@@ -102,8 +94,7 @@ public class HomeTests : TestWorld
     [Fact]
     public void IntroButtonOpensTheIntroAgain()
     {
-        Launch();
-        SkipIntro();
+        LaunchToMap();
         Player.Click(Find("Canvas/Home/Intro"));
         Assert.True(Find("Canvas/MainUI(Clone)").activeSelf);
         Assert.False(Home.activeSelf);

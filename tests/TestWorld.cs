@@ -22,12 +22,18 @@ public abstract class TestWorld
         Player.Frame();
     }
 
-    /// <summary>Launches, plays through the intro and opens a room from its map button.</summary>
-    protected static GameObject OpenRoom(string floor, string room, string panel)
+    /// <summary>Launches and plays through the intro until the map is back.</summary>
+    protected static void LaunchToMap()
     {
         Launch();
         Player.Click(Find("Canvas/MainUI(Clone)/StartButton"));
         Player.Wait(8f);
+    }
+
+    /// <summary>Launches, plays through the intro and opens a room from its map button.</summary>
+    protected static GameObject OpenRoom(string floor, string room, string panel)
+    {
+        LaunchToMap();
         Player.Click(Find("Canvas/Home/House/Content/" + floor + "/" + room));
         return Find("Canvas/" + panel + "(Clone)");
     }
