@@ -214,6 +214,7 @@ public class GameManager : MonoBehaviour
         {
             return;
         }
+        go.gameObject.SetActive(false);
         Destroy(go.gameObject);
         home.SetActive(true);
         // Home is shown again and any word tip is cleared each time a panel closes.

@@ -22,6 +22,11 @@ public class HallTests : TestWorld
             Assert.Equal("hall/cdRight", LastSound());
         }
         AssertFinished("dv");
+
+        Player.Click(Find("Canvas/Dv(Clone)/Back"));
+        Player.Wait(1f);
+        Assert.Equal("snd/gamePlayBgMusic", MusicManager.instance.audio.clip.name);
+        Assert.True(MusicManager.instance.audio.isPlaying);
     }
 
     [Fact]
