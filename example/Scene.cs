@@ -82,10 +82,13 @@ public static partial class Scene
         gameManager.home = homeGo;
         var home = homeGo.AddComponent<Home>();
         var house = Go("House", homeGo.transform);
-        house.AddComponent<ScrollRect>().verticalNormalizedPosition = 1f;
+        house.GetComponent<RectTransform>().sizeDelta = new Vector2(19.2f, 10.8f);
+        var scroll = house.AddComponent<ScrollRect>();
+        scroll.verticalNormalizedPosition = 1f;
         house.AddComponent<GameLevelSelect>();
         var content = Go("Content", house.transform);
         content.AddComponent<ScreenFit>();
+        scroll.content = content.GetComponent<RectTransform>();
 
         var hall = Go("Hall", content.transform, 0, 16.2f).AddComponent<Hall>();
         var kitchen = Go("CleanUpKitchen", content.transform, 0, 5.4f).AddComponent<CleanUpKitchen>();

@@ -34,7 +34,8 @@ public static partial class Scene
         rack.allowDistance = Fill(4, k => V(1.2f, 1.2f));
         rack.bookOutRack = colours.Select(c => new Sprite(c + "BookOut")).ToList();
         rack.bookPrefab = Template("book");
-        rack.bookParent = ItemRow(panel, "Books", -8, 1.4f);
+        rack.bookPrefab.GetComponentInChildren<SelectItem>().IsNeedChangeImage = false;
+        rack.bookParent = ItemRow(panel, "Books", -8, 1.1f);
         rack.root = Go("DragRoot", panel.transform).transform;
         Back(panel, rack.OnClickToGoBack);
     }

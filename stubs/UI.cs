@@ -1,9 +1,10 @@
 // Stand-in for UnityEngine.UI, UnityEngine.Events and UnityEngine.EventSystems: Image, Button,
-// ScrollRect, HorizontalLayoutGroup (lays its active children out in a row each frame), UnityEvent,
+// ScrollRect (scrolled by a vertical drag), HorizontalLayoutGroup (lays its active children out in a row each frame), UnityEvent,
 // the EventSystem with its selected object, PointerEventData and the drag handler interfaces.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
@@ -52,10 +53,26 @@ namespace UnityEngine.UI
         public UnityEvent onClick = new UnityEvent();
     }
 
-    public class ScrollRect : Behaviour
+    public class ScrollRect : Behaviour, IBeginDragHandler, IDragHandler
     {
+        public RectTransform content;
         public float verticalNormalizedPosition;
         public float horizontalNormalizedPosition;
+        private Vector2 dragStart;
+        private float positionAtDragStart;
+
+        public void OnBeginDrag(PointerEventData eventData)
+        {
+            dragStart = eventData.position;
+            positionAtDragStart = verticalNormalizedPosition;
+        }
+
+        /// <summary>The content follows the finger: moving it up by the content's reach beyond the view scrolls from top to bottom.</summary>
+        public void OnDrag(PointerEventData eventData)
+        {
+            float reach = content.rect.height - GetComponent<RectTransform>().rect.height;
+            verticalNormalizedPosition = Mathf.Clamp01(positionAtDragStart - (eventData.position.y - dragStart.y) / reach);
+        }
     }
 
     public class HorizontalLayoutGroup : MonoBehaviour

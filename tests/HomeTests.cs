@@ -63,7 +63,7 @@ public class HomeTests : TestWorld
         Player.Click(Find("Canvas/Home/House/Content/Hall/sofa"));
         Player.Click(Find("Canvas/Sofa(Clone)/Back"));
         int runs = Sounds().FindAll(s => s == "start/startMouseRun").Count;
-        Find("Canvas/Home/House").GetComponent<ScrollRect>().verticalNormalizedPosition = 0.36f;
+        Player.Drag(Find("Canvas/Home/House"), new Vector2(0, 0), new Vector2(0, 21.6f));
         Player.Click(Find("Canvas/Home/Refresh"));
 
         Assert.Equal(0, PlayerPrefs.GetInt("bookrack"));
