@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI, UnityEngine.Events and UnityEngine.EventSystems: Image, Button,
-// ScrollRect (scrolled by a vertical drag), HorizontalLayoutGroup (lays its active children out in a row each frame), UnityEvent,
-// the EventSystem with its selected object, PointerEventData and the drag handler interfaces.
+// ScrollRect (scrolled by a vertical drag), HorizontalLayoutGroup (lays its active children out in a
+// row each frame), UnityEvent, the EventSystem with its selected object, PointerEventData and the drag
+// handler interfaces.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
