@@ -68,9 +68,16 @@ namespace UnityEngine.UI
             positionAtDragStart = verticalNormalizedPosition;
         }
 
-        /// <summary>The content follows the finger: moving it up by the content's reach beyond the view scrolls from top to bottom.</summary>
+        /// <summary>
+        /// The content follows the finger: moving it up by the content's reach beyond the view scrolls
+        /// from top to bottom. As in Unity, a scroll view without content takes no drag.
+        /// </summary>
         public void OnDrag(PointerEventData eventData)
         {
+            if (content == null)
+            {
+                return;
+            }
             float reach = content.rect.height - GetComponent<RectTransform>().rect.height;
             verticalNormalizedPosition = Mathf.Clamp01(positionAtDragStart - (eventData.position.y - dragStart.y) / reach);
         }
