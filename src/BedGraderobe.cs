@@ -70,8 +70,11 @@ public class BedGraderobe : MonoBehaviour
     //bgm
     public void OnDisable()
     {
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
     }
 
     private void Init()

@@ -54,8 +54,11 @@ public class BedsMade : MonoBehaviour
     //bgm
     public void OnDisable()
     {
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
     }
 
 
@@ -147,10 +150,11 @@ public class BedsMade : MonoBehaviour
     private void Update()
     {
         // Done when cloth.Length + 4 drops have happened (for example 5 shirts give 9) and the bed
-        // shows the made sprite; the check on the word popup stops the praise repeating every
-        // frame.
-        if (clothNum == cloth.Length + 2 + 2 && bed.sprite == bedSprite && !ShowWord.instance.word.activeSelf)
+        // shows the made sprite; isFinished keeps the praise, save and sound to a single time, even
+        // after the word popup is hidden.
+        if (clothNum == cloth.Length + 2 + 2 && bed.sprite == bedSprite && !ShowWord.instance.word.activeSelf && !isFinished)
         {
+            isFinished = true;
             ShowWord.instance.ShowTips();
             PlayerPrefs.SetInt("bedsmade", 1);
             MusicManager.instance.PlaySound("goodJob1", false);
@@ -166,4 +170,5 @@ public class BedsMade : MonoBehaviour
 
 
     int clothNum = 0;
+    private bool isFinished = false;
 }

@@ -31,8 +31,11 @@ public class BookFloor : MonoBehaviour
     //bgm
     public void OnDisable()
     {
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
     }
 
 

@@ -43,8 +43,11 @@ public class BookPhoto : MonoBehaviour
     //bgm
     public void OnDisable()
     {
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
     }
 
 
@@ -69,7 +72,7 @@ public class BookPhoto : MonoBehaviour
             // allowDistance is index-aligned with photoInWall, so both lose the same index to stay
             // paired.
             allowDis.Add(allowDistance[index]);
-            allowDistance.Remove(allowDistance[index]);
+            allowDistance.RemoveAt(index);
         }
 
         for (int i = 0, j = photoSpritesUnselect.Count; i < j; i++)

@@ -35,8 +35,11 @@ public class BookRack : MonoBehaviour
     //bgm
     public void OnDisable()
     {
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
     }
 
 

@@ -41,8 +41,11 @@ public class BookTable : MonoBehaviour {
     }
 
     public void OnDisable(){
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
     }
 
     void Init(){

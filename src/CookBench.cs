@@ -43,8 +43,11 @@ public class CookBench : MonoBehaviour {
     /// </summary>
     public void OnDisable()
     {
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
 
         StopCoroutine("PlayDropSound");
     }

@@ -63,8 +63,11 @@ public class CupBoard : MonoBehaviour {
     }
 
     public void OnDisable(){
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
     }
 
 	/// <summary>

@@ -134,12 +134,15 @@ public class Desk : MonoBehaviour
         
     }
     /// <summary>
-    /// Assumes MusicManager.instance exists, unlike Start, which checks for null.
+    /// Checks for MusicManager.instance as Start does.
     /// </summary>
     public void OnDisable()
     {
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
     }
 
     //设定ItemInfo的信息

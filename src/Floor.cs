@@ -17,8 +17,11 @@ public class Floor : MonoBehaviour
     }
     public void OnDisable()
     {
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
     }
     //返回大厅
     public void OnClickToGoBack()

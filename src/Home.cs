@@ -102,7 +102,10 @@ public class Home : MonoBehaviour
     }
     public void OnDisable()
     {
-        MusicManager.instance.StopBGM();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+        }
         // Stopping by name only works because ShakeItem was started by name.
         StopCoroutine("ShakeItem");
     }
@@ -121,8 +124,6 @@ public class Home : MonoBehaviour
     void Start()
     {
         GameManager.Instance.ShowPanel("MainUI");
-        // Every launch clears all saved rooms, so progress does not survive a restart.
-        ResetPlayerPrefs();
     }
     private void ResetScale(int curFloor)
     {

@@ -4,7 +4,7 @@ public class Mirror : MonoBehaviour
 {
     void Start()
     {
-        // Guarded because the panel may start without a MusicManager; OnDisable has no such guard.
+        // Guarded because the panel may start without a MusicManager; OnDisable has the same guard.
         if(MusicManager.instance != null)
         {
             MusicManager.instance.StopBGM();
@@ -15,8 +15,11 @@ public class Mirror : MonoBehaviour
 
     public void OnDisable()
     {
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
     }
 
     public void OnClickToGoBack()

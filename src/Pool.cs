@@ -66,8 +66,11 @@ public class Pool : MonoBehaviour
     {
         // Stops the delayed pool-water shutoff so it cannot fire after the panel is hidden.
         StopCoroutine("ResetWaterLineAndWaterInPool");
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
     }
 
     void Init()

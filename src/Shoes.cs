@@ -40,8 +40,11 @@ public class Shoes : MonoBehaviour
     
     public void OnDisable()
     {
-        MusicManager.instance.StopBGM();
-        MusicManager.instance.StopOtherSound();
+        if (MusicManager.instance != null)
+        {
+            MusicManager.instance.StopBGM();
+            MusicManager.instance.StopOtherSound();
+        }
     }
 
     void Init()
@@ -73,7 +76,7 @@ public class Shoes : MonoBehaviour
             shoesLeft.Remove(shoesLeft[shoesIndex]);
             shoesRight.Remove(shoesRight[shoesIndex]);
             yellowTips.Remove(yellowTips[shoesIndex]);
-            allowDistance.Remove(allowDistance[shoesIndex]);
+            allowDistance.RemoveAt(shoesIndex);
         }
         //初始化地上的几双鞋
         for (int i = 0; i < shoesOnGroundSprites.Count; i++)

@@ -77,6 +77,9 @@ public class BedRoomTests : TestWorld
         Assert.Equal(2, Sounds().Count(s => s == "bedroom/beizi"));
         Player.Wait(1f);
         AssertFinished("bedsmade");
+        ShowWord.instance.HideTips();
+        Player.Frame();
+        Assert.False(ShowWord.instance.word.activeSelf);
         Assert.Single(Sounds().FindAll(s => s == "goodJob1"));
     }
 

@@ -40,7 +40,9 @@ public class HomeTests : TestWorld
     [Fact]
     public void MapShowsRoomFlagsAndOpensAndClosesRooms()
     {
+        PlayerPrefs.SetInt("dv", 1);
         LaunchToMap();
+        Assert.Equal("dv_tidy", Find("Canvas/Home/House/Content/Hall/dv").GetComponent<Image>().sprite.name);
         Player.Click(Find("Canvas/Home/House/Content/Hall/window"));
         Assert.True(Find("Canvas/Window(Clone)").activeSelf);
         Assert.False(Home.activeSelf);
