@@ -150,12 +150,12 @@ public class GameManager : MonoBehaviour
         }
         int len = collectionPos.Count;
 
-        float[] arry = new float[len];
+        float[] distances = new float[len];
 
         for (int i = 0; i < len; i++)
         {
             // Vector2.Distance drops z, so depth never affects which slot is nearest.
-            arry[i] = Vector2.Distance(collectionPos[i], pos);
+            distances[i] = Vector2.Distance(collectionPos[i], pos);
         }
 
         int minIndex = 0;
@@ -163,7 +163,7 @@ public class GameManager : MonoBehaviour
         for (int i = 0; i < len; i++)
         {
             // Using >= means on a tie the later index wins.
-            if (arry[minIndex] >= arry[i])
+            if (distances[minIndex] >= distances[i])
             {
                 minIndex = i;
             }
@@ -189,13 +189,13 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Loads the prefab from Resources/GameLevel/name and puts it on top of the canvas; a wrong
-    /// name leaves _go null and Instantiate throws.
+    /// name leaves prefab null and Instantiate throws.
     /// </summary>
     public void ShowPanel(string name)
     {
         string path = GAME_LEVEL_PATH + name;
-        GameObject _go = Resources.Load(path, typeof(GameObject)) as GameObject;
-        GameObject go = GameObject.Instantiate(_go);
+        GameObject prefab = Resources.Load(path, typeof(GameObject)) as GameObject;
+        GameObject go = GameObject.Instantiate(prefab);
         go.transform.SetParent(canvas.transform, false);
         go.transform.SetAsLastSibling();
         home.SetActive(false);

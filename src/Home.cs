@@ -75,7 +75,7 @@ public class Home : MonoBehaviour
 
         for (int i = 0; i < 4; ++i)
         {
-            PlayerPrefs.SetInt(itemImage[(i) + curFloor * 4].name, 0);
+            PlayerPrefs.SetInt(itemImage[i + curFloor * 4].name, 0);
         }
         GameObject smoke = GameObject.Instantiate(smokePrefab);
         smoke.transform.SetParent(smokeParent[curFloor], false);

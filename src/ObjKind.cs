@@ -1,6 +1,6 @@
 /// <summary>
-/// 物品的种类：every kind the rooms drag, sort and sound by. Shoes makes (ObjKind)(22 + i) for its
-/// ground shoes, so the six shoes stand at 22..27; BookPhoto makes 照片_1 + i for its five photos,
+/// 物品的种类：every kind the rooms drag, sort and sound by. Shoes makes 泡泡鞋 + i for its ground
+/// shoes, which walk the six shoe kinds in order; BookPhoto makes 照片_1 + i for its five photos,
 /// which walk the five frame kinds in order.
 /// </summary>
 public enum ObjKind

@@ -241,9 +241,8 @@ public class Pool : MonoBehaviour
     {
         hand.transform.localPosition = handStartPositon;
         ResetNeededWash();
-        // Compares with the literal 5, matching bowlNum; on the fifth bowl the panel hides and the
-        // cupboard opens instead of rearming.
-        if (bowlNumNow == 5)
+        // On the fifth bowl the panel hides and the cupboard opens instead of rearming.
+        if (bowlNumNow == bowlNum)
         {
             //音效实现
             OnClickToGoBack();

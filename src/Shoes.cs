@@ -83,7 +83,7 @@ public class Shoes : MonoBehaviour
         {
             int shoesOnGroundIndex = Random.Range(0, shoesOnGround.Count);
             //根据索引生成结构体
-            var info = new ItemInfo((ObjKind)(22 + i),shoesOnGroundSprites[i], shoesOnMove[i], null, null);
+            var info = new ItemInfo(ObjKind.泡泡鞋 + i,shoesOnGroundSprites[i], shoesOnMove[i], null, null);
             shoesOnGround[shoesOnGroundIndex].GetComponent<SelectItem>().Init(info);
             //移除已使用的地上位置，避免重复选中
             var dragKind = shoesOnGround[shoesOnGroundIndex].GetComponent<DragObjToMakeKind>();
