@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 流理台（厨房）club物品场景
+/// 流理台（厨房）收纳物品场景
 /// </summary>
 public class CookBench : MonoBehaviour {
 
@@ -27,7 +27,7 @@ public class CookBench : MonoBehaviour {
 	/// for the first lid to be placed.
 	/// </summary>
 	private bool IsStartPutGuoGai1=false;
-	private bool IsPutGuoGai1Compeled=false;
+	private bool IsPutGuoGai1Completed=false;
 
 	public GameObject[] yellowTips;
 	public Vector2[] allowDistance;
@@ -176,7 +176,7 @@ public class CookBench : MonoBehaviour {
 
 		// Replays every frame once the first lid is placed; the scene ends when the second lid
 		// object is inactive.
-		if(objCollectPing.Count==0 && objCollectChan.Count==0 &&IsPutGuoGai1Compeled){
+		if(objCollectPing.Count==0 && objCollectChan.Count==0 &&IsPutGuoGai1Completed){
 			
 			GuoGaiAnim[1].DOPlay();
 
@@ -231,7 +231,7 @@ public class CookBench : MonoBehaviour {
 		}
 		if(item.kind==ObjKind.锅盖1){
 			objCollectGuoGai [0].SetActive (true);
-			IsPutGuoGai1Compeled = true;
+			IsPutGuoGai1Completed = true;
 		}
 		if(item.kind==ObjKind.锅盖2){
 			objCollectGuoGai [1].SetActive (true);

@@ -28,7 +28,7 @@ public class Desk : MonoBehaviour
     public GameObject[] cupComplete;
     public List<Sprite> bowlForwardSpriteLst;
     public Image bowlForward;
-    int totleNum;
+    int totalNum;
     public GameObject erase;
     public Transform root;
     public void Start()
@@ -46,13 +46,13 @@ public class Desk : MonoBehaviour
     private void Init()
     {
         // Random.Range with ints excludes the upper bound, so 1 or 2 plates are removed; e.g. 5
-        // plates and 2 removed leave totleNum = 3.
+        // plates and 2 removed leave totalNum = 3.
         int clearPlateNum = Random.Range(1, 3);
 
 
-        // totleNum must be set before the list shrinks, because it is computed from the full plate
+        // totalNum must be set before the list shrinks, because it is computed from the full plate
         // count.
-        totleNum = plateLst.Count - clearPlateNum;
+        totalNum = plateLst.Count - clearPlateNum;
         for(int i = 0;i < clearPlateNum; i++)
         {
             int index = Random.Range(0,plateLst.Count);
@@ -85,7 +85,7 @@ public class Desk : MonoBehaviour
         int randomBowl = Random.Range(1,3);
         int randomCup = Random.Range(1,3);
 
-        totleNum = totleNum + randomBowl + randomCup;
+        totalNum = totalNum + randomBowl + randomCup;
 
         for(int i = 0; i < randomBowl; i++)
         {
@@ -177,10 +177,10 @@ public class Desk : MonoBehaviour
         // while it is inactive.
         if(gameObject==null||!gameObject.activeSelf)
             return;
-        totleNum--;
+        totalNum--;
         // Only the last correct drop reaches zero; the eraser slides in 0.8s later, after the
         // block animation has played backwards.
-        if(totleNum == 0)
+        if(totalNum == 0)
         {
             blockAnim.DOPlayBackwards();
             Invoke("ShowErase",0.8f);

@@ -7,8 +7,8 @@ using UnityEngine;
 /// </summary>
 public class IceBox : MonoBehaviour
 {
-    private static IceBox _instnace;
-    public static IceBox instance { get { return _instnace; } }
+    private static IceBox _instance;
+    public static IceBox instance { get { return _instance; } }
     public List<GameObject> objCollect;
     public GameObject[] yellowTips;
     public Vector2[] allowDistance;
@@ -20,7 +20,7 @@ public class IceBox : MonoBehaviour
     public Transform root;
     private void Awake()
     {
-        _instnace = this;
+        _instance = this;
     }
     public void OnDisable()
     {
