@@ -123,13 +123,13 @@ public class BedGraderobe : MonoBehaviour
 
             // The sprite index and the object index are drawn independently, so which scene object
             // gets which item is random as well as which sprite.
-            int tmpindex = Random.Range(0, unselect.Count);
+            int spriteIndex = Random.Range(0, unselect.Count);
             int index = Random.Range(0, clothLst.Count);
 
 
             // The three sprite lists are index-aligned: entry n of unselect, select and rightPut
             // must show the same item.
-            ItemInfo kindInfo = new ItemInfo(kind, unselect[tmpindex], select[tmpindex], rightPut[tmpindex], null);
+            ItemInfo kindInfo = new ItemInfo(kind, unselect[spriteIndex], select[spriteIndex], rightPut[spriteIndex], null);
 
 
             clothLst[index].GetComponent<SelectItem>().Init(kindInfo);
@@ -145,9 +145,9 @@ public class BedGraderobe : MonoBehaviour
 
             // Removing by value drops the first equal element; a sprite that appears twice in a
             // list would leave the lists out of step.
-            unselect.Remove(unselect[tmpindex]);
-            select.Remove(select[tmpindex]);
-            rightPut.Remove(rightPut[tmpindex]);
+            unselect.Remove(unselect[spriteIndex]);
+            select.Remove(select[spriteIndex]);
+            rightPut.Remove(rightPut[spriteIndex]);
             clothLst.Remove(clothLst[index]);
         }
     }
@@ -161,13 +161,13 @@ public class BedGraderobe : MonoBehaviour
     /// </summary>
     private void InitStatic(Image cloth, List<Sprite> rightPut, List<Sprite> unselect, List<Sprite> select)
     {
-        int tmpindex = Random.Range(0, rightPut.Count);
+        int index = Random.Range(0, rightPut.Count);
 
-        cloth.sprite = rightPut[tmpindex];
+        cloth.sprite = rightPut[index];
 
-        rightPut.Remove(rightPut[tmpindex]);
-        unselect.Remove(unselect[tmpindex]);
-        select.Remove(select[tmpindex]);
+        rightPut.Remove(rightPut[index]);
+        unselect.Remove(unselect[index]);
+        select.Remove(select[index]);
     }
 
 
@@ -186,27 +186,27 @@ public class BedGraderobe : MonoBehaviour
         switch (item.kind)
         {
             case ObjKind.内裤:
-                List<Vector3> clothAtRightPosPos = TransObjLstToVec3Lst(pangciAtRightPos);
-                int index = GameManager.Instance.CalcMinDistance(item.transform.position, clothAtRightPosPos);
-                pangciAtRightPos[index].SetActive(true);
-                pangciAtRightPos[index].GetComponent<Image>().sprite = item.GetComponent<SelectItem>().SpriteInRightPos;
-                pangciAtRightPos.Remove(pangciAtRightPos[index]);
+                List<Vector3> pangciAtRightPosPos = TransObjLstToVec3Lst(pangciAtRightPos);
+                int pangciIndex = GameManager.Instance.CalcMinDistance(item.transform.position, pangciAtRightPosPos);
+                pangciAtRightPos[pangciIndex].SetActive(true);
+                pangciAtRightPos[pangciIndex].GetComponent<Image>().sprite = item.GetComponent<SelectItem>().SpriteInRightPos;
+                pangciAtRightPos.Remove(pangciAtRightPos[pangciIndex]);
                 break;
             case ObjKind.袜子:
                 List<Vector3> socketAtRightPosPos = TransObjLstToVec3Lst(socketAtRightPos);
-                int index1 = GameManager.Instance.CalcMinDistance(item.transform.position, socketAtRightPosPos);
-                socketAtRightPos[index1].SetActive(true);
-                socketAtRightPos[index1].GetComponent<Image>().sprite = item.GetComponent<SelectItem>().SpriteInRightPos;
-                socketAtRightPos.Remove(socketAtRightPos[index1]);
+                int socketIndex = GameManager.Instance.CalcMinDistance(item.transform.position, socketAtRightPosPos);
+                socketAtRightPos[socketIndex].SetActive(true);
+                socketAtRightPos[socketIndex].GetComponent<Image>().sprite = item.GetComponent<SelectItem>().SpriteInRightPos;
+                socketAtRightPos.Remove(socketAtRightPos[socketIndex]);
                 break;
             default:
-                List<Vector3> tmpclothAtRightPosPos = TransObjLstToVec3Lst(clothAtRightPos);
-                int tmpindex = GameManager.Instance.CalcMinDistance(item.transform.position, tmpclothAtRightPosPos);
+                List<Vector3> clothAtRightPosPos = TransObjLstToVec3Lst(clothAtRightPos);
+                int clothIndex = GameManager.Instance.CalcMinDistance(item.transform.position, clothAtRightPosPos);
                 // Hanger slots are reused across rounds, so they are not activated here, only
                 // given the hung sprite.
-                clothAtRightPos[tmpindex].GetComponent<Image>().sprite = item.GetComponent<SelectItem>().SpriteInRightPos;
+                clothAtRightPos[clothIndex].GetComponent<Image>().sprite = item.GetComponent<SelectItem>().SpriteInRightPos;
                 needSortClothLst.Remove(item.gameObject);
-                clothAtRightPos.Remove(clothAtRightPos[tmpindex]);
+                clothAtRightPos.Remove(clothAtRightPos[clothIndex]);
                 // A round ends when every hanger in the row is filled; three rounds are needed in
                 // all.
                 if (clothAtRightPos.Count == 0)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,8 +12,8 @@ public class BedsMade : MonoBehaviour
     public GameObject[] cloth;//衣服
 
 
-    public System.Collections.Generic.List<Sprite> clothSpritesUnSelect;//没选中时的衣服的图片资源
-    public System.Collections.Generic.List<Sprite> clothSpritesSelect;//选中时衣服的图片资源
+    public List<Sprite> clothSpritesUnSelect;//没选中时的衣服的图片资源
+    public List<Sprite> clothSpritesSelect;//选中时衣服的图片资源
 
 
     public GameObject clothOnBedsideLeft;//床的左边的衣服，此服务单可以拖动,深色系
@@ -129,7 +130,7 @@ public class BedsMade : MonoBehaviour
 
         // Every drop counts, whatever its kind, so the total includes the shirts, the two bedside
         // items, the monkey and the pillow.
-        clothNum++;
+        collectNum++;
 
 
         switch (dragObj.kind)
@@ -152,7 +153,7 @@ public class BedsMade : MonoBehaviour
         // Done when cloth.Length + 4 drops have happened (for example 5 shirts give 9) and the bed
         // shows the made sprite; isFinished keeps the praise, save and sound to a single time, even
         // after the word popup is hidden.
-        if (clothNum == cloth.Length + 2 + 2 && bed.sprite == bedSprite && !ShowWord.instance.word.activeSelf && !isFinished)
+        if (collectNum == cloth.Length + 2 + 2 && bed.sprite == bedSprite && !ShowWord.instance.word.activeSelf && !isFinished)
         {
             isFinished = true;
             ShowWord.instance.ShowTips();
@@ -169,6 +170,6 @@ public class BedsMade : MonoBehaviour
 
 
 
-    int clothNum = 0;
+    int collectNum = 0;
     private bool isFinished = false;
 }

@@ -48,13 +48,13 @@ public class BookFloor : MonoBehaviour
         //1 在地板上的垃圾可以拖动到垃圾桶里面
         //2 功能实现完成以后地板上的垃圾可以第一次打开的时候随机摆放，因为每次垃圾数量是4-5个
 
-        for (int i = rubbishs.Count, j = 0; j < i; j++)
+        for (int i = 0, count = rubbishs.Count; i < count; i++)
         {
             int index = Random.Range(0, rubbishGroundSprites.Count);
-            ItemInfo tmpitemin = new ItemInfo(ObjKind.通用类, rubbishGroundSprites[index], rubbishMoveSprites[index], null, null);
-            rubbishs[j].GetComponent<SelectItem>().Init(tmpitemin);
+            ItemInfo itemInfo = new ItemInfo(ObjKind.通用类, rubbishGroundSprites[index], rubbishMoveSprites[index], null, null);
+            rubbishs[i].GetComponent<SelectItem>().Init(itemInfo);
 
-            GameManager.Instance.InitDragObj(rubbishs[j].GetComponent<DragObjToMakeKind>(), ObjKind.通用类, yellowTips, allowDistance, rubbishs[j].transform.localPosition, root,true,false,false);
+            GameManager.Instance.InitDragObj(rubbishs[i].GetComponent<DragObjToMakeKind>(), ObjKind.通用类, yellowTips, allowDistance, rubbishs[i].transform.localPosition, root,true,false,false);
 
             rubbishGroundSprites.Remove(rubbishGroundSprites[index]);
             rubbishMoveSprites.Remove(rubbishMoveSprites[index]);

@@ -52,29 +52,29 @@ public class BookRack : MonoBehaviour
         InitBookInRack(yellowBooks);
         InitBookInRack(blueBooks);
 
-        InitBooksOutRacK(ObjKind.红书,0,redBooks);
-        InitBooksOutRacK(ObjKind.绿书,1, greenBooks);
-        InitBooksOutRacK(ObjKind.黄书,2, yellowBooks);
-        InitBooksOutRacK(ObjKind.蓝书,3, blueBooks);
+        InitBooksOutRack(ObjKind.红书,0,redBooks);
+        InitBooksOutRack(ObjKind.绿书,1, greenBooks);
+        InitBooksOutRack(ObjKind.黄书,2, yellowBooks);
+        InitBooksOutRack(ObjKind.蓝书,3, blueBooks);
     }
 
     /// <summary>
     /// Random.Range with ints excludes the upper bound, so this yields 2 to books.Count-1 loose
     /// books; it is called after InitBookInRack, so the count is of the shelf slots still empty.
     /// </summary>
-    private void InitBooksOutRacK(ObjKind kind,int bookSpriteIndex, List<GameObject> books)
+    private void InitBooksOutRack(ObjKind kind,int bookSpriteIndex, List<GameObject> books)
     {
         int num = Random.Range(2, books.Count);
         bookNum += num;//书的总数
 
         for (int i = 0; i < num; i++)
         {
-            GameObject tmpobj = Instantiate(bookPrefab);
-            tmpobj.transform.SetParent(bookParent.transform,false);
+            GameObject book = Instantiate(bookPrefab);
+            book.transform.SetParent(bookParent.transform,false);
             ItemInfo info = new ItemInfo(kind, bookOutRack[bookSpriteIndex], null, null, null);
-            tmpobj.GetComponentInChildren<SelectItem>().Init(info);
+            book.GetComponentInChildren<SelectItem>().Init(info);
 
-           DragObjToMakeKind drag= tmpobj.GetComponentInChildren<DragObjToMakeKind>();
+           DragObjToMakeKind drag= book.GetComponentInChildren<DragObjToMakeKind>();
 
             GameManager.Instance.InitDragObj(drag, kind, yellowTips[bookSpriteIndex], allowDistance[bookSpriteIndex], drag.transform.localPosition, root
                 ,true,false,false);

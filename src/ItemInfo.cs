@@ -16,10 +16,10 @@ public class ItemInfo : MonoBehaviour
     {
 
     }
-    public ItemInfo(ObjKind kind,Sprite Unselect,Sprite select, Sprite rightPos = null, Sprite rightPosForward = null)
+    public ItemInfo(ObjKind kind,Sprite unselect,Sprite select, Sprite rightPos = null, Sprite rightPosForward = null)
     {
         this.kind = kind;
-        this.spriteInBlock = Unselect;
+        this.spriteInBlock = unselect;
         this.spriteInIceBox = select;
         this.spriteInRightPos = rightPos;
         this.spriteInRightPosForward = rightPosForward;

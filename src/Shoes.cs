@@ -109,18 +109,18 @@ public class Shoes : MonoBehaviour
             }
         }
 
-        int truedrawNum = 0;
+        int shownNum = 0;
         for (int i = 0; i < yelTipCount; i++)
         {
             if (shoesHide[i].activeSelf)
             {
-                truedrawNum++;
+                shownNum++;
             }
         }
 
         // Completion requires every hidden partner to be active; the saved flag marks today's task
         // as done.
-        if (truedrawNum == yelTipCount)
+        if (shownNum == yelTipCount)
         {
             ShowWord.instance.ShowTips();
             PlayerPrefs.SetInt("shoes", 1);//说明今天玩游戏的任务已经完成，晚上醒来刷新状态
